@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Storage;
 
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.GamerServices;
 namespace SpaceWorm2
 {

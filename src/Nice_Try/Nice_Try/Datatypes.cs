@@ -115,6 +115,24 @@ namespace SpaceWorm2
     }
 
 
+    /// <summary>
+    /// Eine Highscore-Liste, so wie sie als XML auf dem Speichergeraet steht (hs1.lst, hs2.lst)
+    /// </summary>
+    public struct HighScoreData
+    {
+        public string[] PlayerName;
+        public int[] Score;
+        public int[] Level;
+
+        public HighScoreData(int count)
+        {
+            PlayerName = new string[count];
+            Score = new int[count];
+            Level = new int[count];
+        }
+    }
+
+
 
 
 }
