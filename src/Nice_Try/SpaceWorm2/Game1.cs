@@ -755,7 +755,7 @@ namespace SpaceWorm2
             }
             else if (for_player == 1 && !coop)
             {
-                spriteBatch.Draw(hsboard[0], new Vector2(HSX, 200), Color.White);
+                spriteBatch.Draw(hsboard[1], new Vector2(HSX, 200), Color.White);
             }
             else
             {
