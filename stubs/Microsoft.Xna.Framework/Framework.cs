@@ -67,12 +67,13 @@ namespace Microsoft.Xna.Framework
         public void Run()
         {
             Stopwatch clock = Stopwatch.StartNew();
+            TimeSpan start = Now;
             while (!exiting)
             {
                 if (GamePad.ReadKeyboard() && started)
                     GraphicsDevice.PrintDrawList();
                 Tick();
-                TimeSpan ahead = Now - clock.Elapsed;
+                TimeSpan ahead = Now - start - clock.Elapsed;
                 if (ahead > TimeSpan.Zero)
                     Thread.Sleep(ahead);
             }
