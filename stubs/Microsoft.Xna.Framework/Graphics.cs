@@ -95,7 +95,7 @@ namespace Microsoft.Xna.Framework.Graphics
             Height = height;
         }
 
-        public string Name { get; set; }
+        public string Name { get; }
         public int Width { get; }
         public int Height { get; }
 
