@@ -1,6 +1,6 @@
 // Stand-in for Microsoft XNA Framework 3.1 on the Xbox 360, namespace Microsoft.Xna.Framework.Storage:
 // the console's storage device is a folder, by default SavedGames in the user's home; a container
-// is a real folder in it, so what the game saves are real files.
+// is a real folder in it, so what the game saves are real files. Once disposed, a container has no path.
 using System;
 using System.IO;
 
@@ -28,15 +28,27 @@ namespace Microsoft.Xna.Framework.Storage
 
     public class StorageContainer : IDisposable
     {
+        readonly string path;
+        bool disposed;
+
         internal StorageContainer(string path)
         {
-            Path = path;
+            this.path = path;
         }
 
-        public string Path { get; }
+        public string Path
+        {
+            get
+            {
+                if (disposed)
+                    throw new ObjectDisposedException("StorageContainer");
+                return path;
+            }
+        }
 
         public void Dispose()
         {
+            disposed = true;
         }
     }
 }

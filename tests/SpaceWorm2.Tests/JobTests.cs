@@ -43,14 +43,14 @@ namespace SpaceWorm2.Tests
                     mine.PlayerName[i] = "ZZZ";
                     mine.Score[i] = 5000 - i;
                 }
-                Directory.CreateDirectory(Path.GetDirectoryName(d.ListPath("hs1.lst")));
-                using (FileStream stream = File.Create(d.ListPath("hs1.lst")))
+                Directory.CreateDirectory(Path.GetDirectoryName(d.ListPath("hs2.lst")));
+                using (FileStream stream = File.Create(d.ListPath("hs2.lst")))
                     new XmlSerializer(typeof(HighScoreData)).Serialize(stream, mine);
                 d.ToMenu();
-                Assert.Equal(mine.Score, d.List("hs1.lst").Score);
-                HighScoreData hs2 = d.List("hs2.lst");
-                Assert.Equal(new[] { "AAA", "BBB", "CCC", "DDD", "EEE", "FFF", "GGG", "HHH", "III", "JJJ" }, hs2.PlayerName);
-                Assert.Equal(new[] { 1000, 900, 800, 700, 600, 500, 400, 300, 200, 100 }, hs2.Score);
+                Assert.Equal(mine.Score, d.List("hs2.lst").Score);
+                HighScoreData hs1 = d.List("hs1.lst"); // made first: hs2.lst is looked for after it
+                Assert.Equal(new[] { "AAA", "BBB", "CCC", "DDD", "EEE", "FFF", "GGG", "HHH", "III", "JJJ" }, hs1.PlayerName);
+                Assert.Equal(new[] { 1000, 900, 800, 700, 600, 500, 400, 300, 200, 100 }, hs1.Score);
                 d.Press(One, Buttons.DPadDown);
                 d.Press(One, Buttons.A);
                 Assert.Contains("cha_26", d.Drawn); // the Z of the loaded list, in no default list

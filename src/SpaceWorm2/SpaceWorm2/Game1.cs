@@ -199,12 +199,14 @@ namespace SpaceWorm2
                                                 {
                                                     container.Dispose();
                                                     CreateEmptyHighScores("hs1.lst", st_device);
+                                                    container = st_device.OpenContainer("nicetry");
                                                 }
                                                 filename = Path.Combine(container.Path, "hs2.lst");
                                                 if (!File.Exists(filename))
                                                 {
                                                     container.Dispose();
                                                     CreateEmptyHighScores("hs2.lst", st_device);
+                                                    container = st_device.OpenContainer("nicetry");
                                                 }
                                                 container.Dispose();
                                                 akt_hs = LoadHighScores("hs1.lst", st_device);
