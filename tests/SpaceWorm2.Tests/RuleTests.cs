@@ -68,8 +68,10 @@ namespace SpaceWorm2.Tests
                 {
                     p[0].multi = m;
                     p[0].multicount = 0;
+                    int score = p[0].score;
                     d.Eat(powerUp[m]);
                     Assert.Equal((bonus[m], 100f), (p[0].scorestring, mode[m](p[0])));
+                    Assert.Equal((int.Parse(bonus[m]), m), (p[0].score - score, p[0].multi)); // not eaten as food too
                 }
                 d.Eat(101); // poison
                 Assert.Equal((10f, 0), (p[0].player_shrink, p[0].multi));

@@ -644,7 +644,7 @@ namespace SpaceWorm2
 
             players[for_player].score_alpha = 1f;
           }
-          else
+          else if (kindOfTerrain[for_player].goodie[check_x, check_y] == 1)
           {
             kindOfTerrain[for_player].goodie[check_x, check_y] = 0; // Food
             if (coop)
