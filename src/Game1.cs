@@ -116,6 +116,8 @@ namespace SpaceWorm2
         Texture2D[] multi_tex;
         Texture2D[] multifull_tex;
         Texture2D[] balken_tex;
+        Texture2D balkensetup;
+        Texture2D balkenhintergrund;
 
         Texture2D belch;
         Texture2D turbo;

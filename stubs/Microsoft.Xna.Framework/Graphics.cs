@@ -12,8 +12,8 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum SpriteSortMode { Deferred, Immediate, Texture, BackToFront, FrontToBack }
     public enum SaveStateMode { None, SaveState }
 
-    /// <summary>What one Draw or DrawString call put on the screen, and where.</summary>
-    public record struct Drawn(string Name, Vector2 Position);
+    /// <summary>What one Draw or DrawString call put on the screen, and where (and which texture, for Draw).</summary>
+    public record struct Drawn(string Name, Vector2 Position, Texture2D Texture = null);
 
     public struct Color
     {
@@ -135,7 +135,7 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             if (texture == null)
                 throw new ArgumentNullException("texture");
-            device.DrawList.Add(new Drawn(texture.Name, new Vector2(x, y)));
+            device.DrawList.Add(new Drawn(texture.Name, new Vector2(x, y), texture));
         }
 
         public void Draw(Texture2D texture, Vector2 position, Color color)

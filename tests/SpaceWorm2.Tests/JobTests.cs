@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -71,6 +72,10 @@ namespace SpaceWorm2.Tests
                 Assert.Contains(d.Drawn, n => n.StartsWith("HOW TO PLAY THE GAME"));
                 d.Tick(40);
                 Assert.Contains("mainmenue_4", d.Drawn);
+                HashSet<Texture2D> bars = new HashSet<Texture2D>();
+                for (int i = 0; i < 10; i++, d.Tick())
+                    bars.UnionWith(d.Game.GraphicsDevice.DrawList.Where(x => x.Name == "new 1x1").Select(x => x.Texture));
+                Assert.Equal(2, bars.Count); // DrawOldScore's two bars, made once, not every frame
                 d.Press(One, Buttons.DPadDown);
                 Assert.Contains("mainmenue_4y", d.Drawn);
                 d.Press(One, Buttons.DPadUp);

@@ -897,12 +897,13 @@ namespace SpaceWorm2
         {
             string s;
 
-            Texture2D balkensetup;
-            Texture2D balkenhintergrund;
             Color[] balken;
 
-            balkensetup = new Texture2D(device, 1, 1);
-            balkenhintergrund = new Texture2D(device, 1, 1);
+            if (balkensetup == null)
+            {
+                balkensetup = new Texture2D(device, 1, 1);
+                balkenhintergrund = new Texture2D(device, 1, 1);
+            }
 
             balken = new Color[1];
             balken[0] = new Color(new Vector4(0f, 0f, 0f, 0.2f));
