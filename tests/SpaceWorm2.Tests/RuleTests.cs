@@ -90,7 +90,7 @@ namespace SpaceWorm2.Tests
         }
 
         [Fact]
-        public void HighScores_ASavedListLoadsBackAndABrokenFileDoesNotThrow()
+        public void HighScores_ASavedListLoadsBackAndABrokenFileIsRewrittenWithTheDefaultList()
         {
             using (Driver d = new Driver())
             {
@@ -108,7 +108,9 @@ namespace SpaceWorm2.Tests
                 Assert.Equal(list.Score, back.Score);
                 Assert.Equal(list.Level, back.Level);
                 File.WriteAllText(d.ListPath("hs2.lst"), "<HighScoreData><Score><int>12");
-                Game1.LoadHighScores("hs2.lst", device);
+                back = Game1.LoadHighScores("hs2.lst", device);
+                Assert.Equal(("AAA", 1000, "JJJ", 100), (back.PlayerName[0], back.Score[0], back.PlayerName[9], back.Score[9]));
+                Assert.Equal(back.Score, d.List("hs2.lst").Score); // and the file holds them
             }
         }
 

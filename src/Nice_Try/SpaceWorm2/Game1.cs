@@ -457,11 +457,13 @@ namespace SpaceWorm2
                     }
                     catch
                     {
-                        // If load of data fails, create a file with an empty highscoedata
+                        // If load of data fails, create a file with an empty highscoedata and load that
 
+                        stream.Close();
                         container.Dispose();
                         CreateEmptyHighScores(filename, load_device);
                         container.Dispose();
+                        data = LoadHighScores(filename, load_device);
 
 
                     }
