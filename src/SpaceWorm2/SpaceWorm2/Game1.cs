@@ -329,7 +329,7 @@ namespace SpaceWorm2
                     }
                 }
                 coinangel += 0.1f;
-                if (MathHelper.ToDegrees(coinangel) == 360)
+                if (MathHelper.ToDegrees(coinangel) >= 360)
                 {
                     coinangel = MathHelper.ToRadians(0);
                 }

@@ -103,8 +103,8 @@ namespace SpaceWorm2
             {
 
                 spriteBatch.Draw(brake, new Vector2(75 + unschaerfe, 700 - brake.Height - pos_h), new Rectangle(0, 0, brake.Width, brake.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
-                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + unschaerfe, 700 - mirror.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
-                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + unschaerfe, 700 - mirror.Height + 2 - pos_h, (int)(2.78f * players[for_player].slowmode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
+                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + unschaerfe, 700 - brake.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + unschaerfe, 700 - brake.Height + 2 - pos_h, (int)(2.78f * players[for_player].slowmode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
 
                 pos_h = pos_h + brake.Height + 10;
 
@@ -114,8 +114,8 @@ namespace SpaceWorm2
             {
 
                 spriteBatch.Draw(invisible, new Vector2(75 + unschaerfe, 700 - invisible.Height - pos_h), new Rectangle(0, 0, invisible.Width, invisible.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
-                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + unschaerfe, 700 - mirror.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
-                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + unschaerfe, 700 - mirror.Height + 2 - pos_h, (int)(2.78f * players[for_player].invisible), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
+                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + unschaerfe, 700 - invisible.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + unschaerfe, 700 - invisible.Height + 2 - pos_h, (int)(2.78f * players[for_player].invisible), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
 
                 pos_h = pos_h + brake.Height + 10;
 
@@ -151,7 +151,7 @@ namespace SpaceWorm2
             if (for_player == 2)
             {
 
-                spriteBatch.Draw(rescueTex[1], new Vector2(75 + unschaerfe, 40), new Rectangle(0, 0, rescueTex[0].Width, rescueTex[0].Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.006f);
+                spriteBatch.Draw(rescueTex[1], new Vector2(75 + unschaerfe, 40), new Rectangle(0, 0, rescueTex[1].Width, rescueTex[1].Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.006f);
 
                 spriteBatch.Draw(star, new Vector2(75 + unschaerfe + 315, 80), new Rectangle(0, 0, star.Width, star.Height), Color.White, coinangel, new Vector2(star.Width / 2, star.Height / 2), 2, SpriteEffects.None, 0.005f);
 

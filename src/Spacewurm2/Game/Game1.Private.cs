@@ -309,7 +309,7 @@ namespace SpaceWorm2
       if (players[for_player].explosion_count > 0)
       {
         colorcount = new Color(new Vector4((players[for_player].explosion_count * 6 / 100), (players[for_player].explosion_count * 6 / 100), (players[for_player].explosion_count * 6 / 100), (players[for_player].explosion_count * 6 / 100)));
-        body_colorcount = new Color(new Vector4((colorcount.R), (colorcount.G), (colorcount.B), (players[for_player].explosion_count * 6 / 100)) / 4);
+        body_colorcount = new Color(new Vector4((colorcount.R / 255f), (colorcount.G / 255f), (colorcount.B / 255f), (players[for_player].explosion_count * 6 / 100)) / 4);
       }
 
 

@@ -91,7 +91,7 @@ namespace SpaceWorm2
                             {
 
                                spriteBatch.Draw(TerrainTexturInfo[players[for_player].floadto-1].TerrainTexture[kindOfTerrain[for_player].textur_nr[zeile]],
-                                     new Rectangle((spalte - 1) * 40 + left, (zeile - 1) * 40 + up - 200, 40, 40), new Rectangle(((spalte - 1) * 40) % 400, 0, 40, TerrainTexturInfo[kindOfTerrain[for_player].feld[spalte, zeile] - 1].TerrainTexture[kindOfTerrain[for_player].textur_nr[zeile]].Height),
+                                     new Rectangle((spalte - 1) * 40 + left, (zeile - 1) * 40 + up - 200, 40, 40), new Rectangle(((spalte - 1) * 40) % 400, 0, 40, TerrainTexturInfo[players[for_player].floadto - 1].TerrainTexture[kindOfTerrain[for_player].textur_nr[zeile]].Height),
 
                                      new Color(new Vector4(players[for_player].floadto_alpha, players[for_player].floadto_alpha, players[for_player].floadto_alpha, players[for_player].floadto_alpha)), 0, new Vector2(0, 0), SpriteEffects.None, 0.3f);
                             }
