@@ -118,6 +118,7 @@ namespace SpaceWorm2
         Texture2D[] balken_tex;
         Texture2D balkensetup;
         Texture2D balkenhintergrund;
+        Texture2D whitePoint;
 
         Texture2D belch;
         Texture2D turbo;

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft XNA Framework 3.1 on the Xbox 360, namespace Microsoft.Xna.Framework.Audio:
 // there is no sound device here, so nothing is heard. A sound only keeps its length (from its WAV
-// header), and an instance is Playing from Play() until Stop() or until that length has passed.
+// header), and an instance is Playing from Play() until Stop() or Dispose(), or until that length has passed.
 using System;
 
 namespace Microsoft.Xna.Framework.Audio
@@ -27,7 +27,7 @@ namespace Microsoft.Xna.Framework.Audio
         }
     }
 
-    public class SoundEffectInstance
+    public class SoundEffectInstance : IDisposable
     {
         readonly TimeSpan duration;
         TimeSpan end = TimeSpan.MinValue;
@@ -50,6 +50,11 @@ namespace Microsoft.Xna.Framework.Audio
         public void Stop()
         {
             end = TimeSpan.MinValue;
+        }
+
+        public void Dispose()
+        {
+            Stop();
         }
     }
 }

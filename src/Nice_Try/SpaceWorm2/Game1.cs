@@ -397,12 +397,13 @@ namespace SpaceWorm2
 
                 string filePath = Path.Combine(container.Path, filename);
 
-                FileStream stream = File.Open(filePath, FileMode.Create);
+                FileStream stream = null;
 
                 //save the data to the stream
 
                 try
                 {
+                    stream = File.Open(filePath, FileMode.Create);
                     XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
 
                     serializer.Serialize(stream, data);
@@ -414,7 +415,8 @@ namespace SpaceWorm2
 
                 finally
                 {
-                    stream.Close();
+                    if (stream != null)
+                        stream.Close();
 
                     container.Dispose();
                 }

@@ -81,6 +81,7 @@ namespace SpaceWorm2
                         {
                             behind_fillin = 1;
                             behind_ticker = 0;
+                            if (behindSEi != null) behindSEi.Dispose();
                             behindSEi = behindSE.CreateInstance();
                             behindSEi.Play();
                         }
@@ -103,6 +104,7 @@ namespace SpaceWorm2
                                 MediaPlayer.Stop();
                                 behind_picture = Content.Load<Texture2D>("behind" + behind_count);
                                 behindSEi.Stop();
+                                behindSEi.Dispose();
                                 behindSE = Content.Load<SoundEffect>("behind_voice" + behind_count);
                                 behindSEi = behindSE.CreateInstance();
                             }

@@ -384,7 +384,8 @@ namespace SpaceWorm2
     void ShowGridOnScreen(int for_player)
     {
 
-      Texture2D whitePoint = new Texture2D(device, 1, 1);
+      if (whitePoint == null)
+        whitePoint = new Texture2D(device, 1, 1);
       Color[] whiteTexture = new Color[1];
       whiteTexture[0] = Color.Black;
       whitePoint.SetData<Color>(whiteTexture);
