@@ -332,10 +332,10 @@ namespace SpaceWorm2
 
 
       if (players[for_player].explosion_count <= 0)
-        spriteBatch.Draw(playertex[for_player], new Vector2((screen_x / 2) + players[for_player].player_spriteposition + players[for_player].player_position.X + (float)(players[for_player].player_angel * 25f), screen_y - players[for_player].player_spriteposition_y - 19), new Rectangle(0, 0, playertex[for_player].Width, playertex[for_player].Height), colorcount, players[for_player].player_angel, new Vector2(playertex[for_player].Width / 2, 0), new Vector2(1, 1), SpriteEffects.None, (0.1f + 0.1f * for_player));
+        spriteBatch.Draw(playertex[for_player], new Vector2((screen_x / 2) + players[for_player].player_spriteposition + players[for_player].player_position.X + players[for_player].player_angel * 25f, screen_y - players[for_player].player_spriteposition_y - 19), new Rectangle(0, 0, playertex[for_player].Width, playertex[for_player].Height), colorcount, players[for_player].player_angel, new Vector2(playertex[for_player].Width / 2, 0), new Vector2(1, 1), SpriteEffects.None, (0.1f + 0.1f * for_player));
 
       else
-        spriteBatch.Draw(playertex[for_player], new Vector2((screen_x / 2) + players[for_player].player_spriteposition + players[for_player].player_position.X + (float)(players[for_player].player_angel * 25f), screen_y - players[for_player].player_spriteposition_y - 19), new Rectangle(0, 0, playertex[for_player].Width, playertex[for_player].Height), colorcount, players[for_player].player_angel, new Vector2(playertex[for_player].Width / 2, 0), 1 - (15 - players[for_player].explosion_count) / 15, SpriteEffects.None, (0.1f + 0.1f * for_player));
+        spriteBatch.Draw(playertex[for_player], new Vector2((screen_x / 2) + players[for_player].player_spriteposition + players[for_player].player_position.X + players[for_player].player_angel * 25f, screen_y - players[for_player].player_spriteposition_y - 19), new Rectangle(0, 0, playertex[for_player].Width, playertex[for_player].Height), colorcount, players[for_player].player_angel, new Vector2(playertex[for_player].Width / 2, 0), 1 - (15 - players[for_player].explosion_count) / 15, SpriteEffects.None, (0.1f + 0.1f * for_player));
 
     }
 

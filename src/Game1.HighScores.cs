@@ -518,12 +518,12 @@ namespace SpaceWorm2
                 {
                     if (players[for_player].score > akt_hs.Score[i] && lowest_hs == -1 && (!coop))
                     {
-                        lowest_hs = (int)i;
+                        lowest_hs = i;
                     }
 
                     if (gesamt_score > akt_hs2.Score[i] && lowest_hs == -1 && coop)
                     {
-                        lowest_hs = (int)i;
+                        lowest_hs = i;
                     }
                 }
 
@@ -935,14 +935,14 @@ namespace SpaceWorm2
                 {
                     if (lastgame == 0)
                     {
-                        spriteBatch.Draw(ls_tex[0], new Vector2((int)screen_x / 2 - (ls_tex[0].Width / 2), (int)650 - ls_tex[0].Height - 30), Color.White);
+                        spriteBatch.Draw(ls_tex[0], new Vector2(screen_x / 2 - (ls_tex[0].Width / 2), 650 - ls_tex[0].Height - 30), Color.White);
                     }
 
                     if (lastgame == 2 || lastgame == 1)
                     {
                         if (ScoreBoardForPlayer == 0 || GameMode != -5 || lastgame == 2)
                         {
-                            spriteBatch.Draw(ls_tex[0], new Vector2(150, (int)650 - ls_tex[0].Height - 30), Color.White);
+                            spriteBatch.Draw(ls_tex[0], new Vector2(150, 650 - ls_tex[0].Height - 30), Color.White);
                         }
                     }
 
@@ -955,8 +955,8 @@ namespace SpaceWorm2
                         xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    if (lastgame == 1 || lastgame == 2) { xxx = 150 + ((int)(ls_tex[0].Width / 2) - (int)(xxx / 2)); }
-                    else if (lastgame == 0) { xxx = (int)(screen_x / 2) - (int)(xxx / 2); }
+                    if (lastgame == 1 || lastgame == 2) { xxx = 150 + (ls_tex[0].Width / 2 - xxx / 2); }
+                    else if (lastgame == 0) { xxx = screen_x / 2 - xxx / 2; }
 
                     for (int j = 0; j < s.Length; j++)
                     {
@@ -978,7 +978,7 @@ namespace SpaceWorm2
 
                 if (lastgame == 1 && GameMode == -5 && ScoreBoardForPlayer == 1)
                 {
-                    spriteBatch.Draw(ls_tex[1], new Vector2(150, (int)650 - ls_tex[0].Height - 30), Color.White);
+                    spriteBatch.Draw(ls_tex[1], new Vector2(150, 650 - ls_tex[0].Height - 30), Color.White);
 
                     s = Convert.ToString(players[1].score); //wert
 
@@ -989,7 +989,7 @@ namespace SpaceWorm2
                         xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    xxx = 150 + ((int)(ls_tex[0].Width / 2) - (int)(xxx / 2));
+                    xxx = 150 + (ls_tex[0].Width / 2 - xxx / 2);
 
                     for (int j = 0; j < s.Length; j++)
                     {
@@ -1005,7 +1005,7 @@ namespace SpaceWorm2
 
                 if (lastgame == 2 || (lastgame == 1 && GameMode != -5))
                 {
-                    spriteBatch.Draw(ls_tex[1], new Vector2((1130) - ls_tex[1].Width, (int)650 - ls_tex[0].Height - 30), Color.White);
+                    spriteBatch.Draw(ls_tex[1], new Vector2((1130) - ls_tex[1].Width, 650 - ls_tex[0].Height - 30), Color.White);
 
                     s = Convert.ToString(players[1].score); //wert
 
@@ -1016,7 +1016,7 @@ namespace SpaceWorm2
                         xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    xxx = (1130) - ls_tex[1].Width + (int)(ls_tex[1].Width / 2) - (int)(xxx / 2);
+                    xxx = (1130) - ls_tex[1].Width + ls_tex[1].Width / 2 - xxx / 2;
 
 
                     for (int j = 0; j < s.Length; j++)
@@ -1034,8 +1034,8 @@ namespace SpaceWorm2
                 //coop score
                 if (lastgame == 2)
                 {
-                    spriteBatch.Draw(ls_tex[2], new Vector2((int)screen_x / 2 - (ls_tex[2].Width / 2),
-                        (int)650 - ls_tex[0].Height - 30), Color.White);
+                    spriteBatch.Draw(ls_tex[2], new Vector2(screen_x / 2 - (ls_tex[2].Width / 2),
+                        650 - ls_tex[0].Height - 30), Color.White);
 
                     s = Convert.ToString(players[0].score + players[1].score);
 
@@ -1046,7 +1046,7 @@ namespace SpaceWorm2
                         xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    xxx = (int)(screen_x / 2) - (int)(xxx / 2);
+                    xxx = screen_x / 2 - xxx / 2;
 
                     for (int j = 0; j < s.Length; j++)
                     {
@@ -1064,12 +1064,12 @@ namespace SpaceWorm2
 
                 if (!players[1].Connected && lastgame == -1)
                 {
-                    spriteBatch.Draw(pressstart2, new Vector2((int)screen_x / 2 - (pressstart2.Width / 2), 620), Color.White);
+                    spriteBatch.Draw(pressstart2, new Vector2(screen_x / 2 - (pressstart2.Width / 2), 620), Color.White);
                 }
             }
             else if (Guide.IsTrialMode && purchasecount > 120 && GameMode == 1)
             {
-                spriteBatch.Draw(purchasetex, new Vector2((int)screen_x / 2 - (purchasetex.Width / 2), 620), Color.White);
+                spriteBatch.Draw(purchasetex, new Vector2(screen_x / 2 - (purchasetex.Width / 2), 620), Color.White);
                 if (purchasecount > 240)
                 {
                     purchasecount = 0;
@@ -1116,15 +1116,15 @@ namespace SpaceWorm2
 
         public void DrawInit()
         {
-            spriteBatch.Draw(init, new Vector2((int)(screen_x / 2), (int)(screen_y / 2)),
+            spriteBatch.Draw(init, new Vector2(screen_x / 2, screen_y / 2),
                 new Rectangle(0, 0, init.Width, init.Height), new Color(new Vector4(initfade, initfade, initfade, initfade)), 0f,
-                new Vector2((int)init.Width / 2, (int)init.Height / 2), initscale, SpriteEffects.None, 0f);
+                new Vector2(init.Width / 2, init.Height / 2), initscale, SpriteEffects.None, 0f);
         }
 
         public void DrawPressStart1()
         {
-            spriteBatch.Draw(pressstart1, new Vector2(((int)(screen_x / 2)) - (int)(pressstart1.Width / 2),
-                (int)((screen_y / 2) - pressstart1.Height / 2)), Color.White);
+            spriteBatch.Draw(pressstart1, new Vector2(screen_x / 2 - pressstart1.Width / 2,
+                (screen_y / 2) - pressstart1.Height / 2), Color.White);
         }
     }
 }

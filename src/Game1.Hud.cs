@@ -62,7 +62,7 @@ namespace SpaceWorm2
                 balkencolor = Color.White;
             }
 
-            spriteBatch.Draw(balken_tex[1], new Rectangle(190 + unschaerfe, 108, (int)(3.16 * (double)(players[for_player].brake)), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
+            spriteBatch.Draw(balken_tex[1], new Rectangle(190 + unschaerfe, 108, (int)(3.16 * players[for_player].brake), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
 
             if (players[for_player].belch >= 90)
             {
@@ -72,7 +72,7 @@ namespace SpaceWorm2
             {
                 balkencolor = Color.White;
             }
-            spriteBatch.Draw(balken_tex[2], new Rectangle(190 + unschaerfe, 108 + 33, (int)(3.16 * (double)(players[for_player].belch)), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
+            spriteBatch.Draw(balken_tex[2], new Rectangle(190 + unschaerfe, 108 + 33, (int)(3.16 * players[for_player].belch), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
 
             int pos_h = 40;
             unschaerfe += 13;
@@ -220,7 +220,7 @@ namespace SpaceWorm2
 
         public void ShowPlusScore(int for_player)
         {
-            string s1 = Convert.ToString((object)(players[for_player].scorestring));
+            string s1 = players[for_player].scorestring;
 
             int score_x = screen_x / 2;
             int score_y;
