@@ -123,7 +123,7 @@ namespace SpaceWorm2
             if (GameMode == -10)
             {
                 Color col = new Color(new Vector4(behind_fillin, behind_fillin, behind_fillin, behind_fillin));
-                spriteBatch.Draw(behind_picture, new Rectangle(0, 0, 1280, 720), new Rectangle(0, 0, behind_picture.Width, behind_picture.Height), col);
+                spriteBatch.Draw(behind_picture, new Rectangle(0, 0, screen_x, screen_y), new Rectangle(0, 0, behind_picture.Width, behind_picture.Height), col);
             }
             else
             {
@@ -206,7 +206,7 @@ namespace SpaceWorm2
 
 
             //balken unten
-            spriteBatch.Draw(balken_tex[3], new Rectangle(0, 699, 1280, 720), Color.White);
+            spriteBatch.Draw(balken_tex[3], new Rectangle(0, 699, screen_x, screen_y), Color.White);
         }
         private void DrawBackground(int for_player)
         {

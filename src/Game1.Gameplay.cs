@@ -390,13 +390,13 @@ namespace SpaceWorm2
       whiteTexture[0] = Color.Black;
       whitePoint.SetData<Color>(whiteTexture);
 
-      for (int x = 0; x <= 1280; x++)
+      for (int x = 0; x <= screen_x; x++)
         for (int y = 0; y <= 23; y++)
           spriteBatch.Draw(whitePoint, new Vector2(x + players[for_player].player_position.X, (y * 40) - 200 + (players[for_player].player_position.Y % 40)), Color.White);
 
 
       for (int x = 0; x <= 31; x++)
-        for (int y = 0; y <= 720; y++)
+        for (int y = 0; y <= screen_y; y++)
           spriteBatch.Draw(whitePoint, new Vector2(x * 40 + players[for_player].player_position.X, y + (players[for_player].player_position.Y % 40)), Color.White);
 
 

@@ -913,14 +913,14 @@ namespace SpaceWorm2
             balken[0] = new Color(new Vector4(0f, 0f, 0f, 0.2f));
             balkensetup.SetData(balken);
 
-            spriteBatch.Draw(balkensetup, new Rectangle(0, 570, 1280, 720), new Rectangle(0, 0, 1, 1), Color.White, 0f,
+            spriteBatch.Draw(balkensetup, new Rectangle(0, 570, screen_x, screen_y), new Rectangle(0, 0, 1, 1), Color.White, 0f,
                 new Vector2(0, 0), SpriteEffects.None, 0.002f);
 
             balken = new Color[1];
             balken[0] = new Color(new Vector4(0f, 0f, 0f, 1f));
             balkenhintergrund.SetData(balken);
 
-            spriteBatch.Draw(balkenhintergrund, new Rectangle(0, 540, 1280, 33), new Rectangle(0, 0, 1, 1), Color.White, 0f,
+            spriteBatch.Draw(balkenhintergrund, new Rectangle(0, 540, screen_x, 33), new Rectangle(0, 0, 1, 1), Color.White, 0f,
                 new Vector2(0, 0), SpriteEffects.None, 0.002f);
 
 
@@ -1087,7 +1087,7 @@ namespace SpaceWorm2
             if (GameMode != -5 || numberofplayers == 1 || coop)
             {
                 spriteBatch.DrawString(font, s, 
-                    new Vector2(1280 - Textx, 542), Color.White);
+                    new Vector2(screen_x - Textx, 542), Color.White);
             }
         }
 

@@ -225,13 +225,13 @@ namespace SpaceWorm2
             int score_x = screen_x / 2;
             int score_y;
 
-            if (coop == false) { score_y = (int)(720 - players[for_player].player_spriteposition_y - 200); }
+            if (coop == false) { score_y = (int)(screen_y - players[for_player].player_spriteposition_y - 200); }
             else
             {
-                if (players[0].player_spriteposition_y > players[1].player_spriteposition_y) { score_y = (int)(720 - players[0].player_spriteposition_y - 200); }
+                if (players[0].player_spriteposition_y > players[1].player_spriteposition_y) { score_y = (int)(screen_y - players[0].player_spriteposition_y - 200); }
                 else
                 {
-                    if (players[1].player_spriteposition_y > players[0].player_spriteposition_y) { score_y = (int)(720 - players[1].player_spriteposition_y - 200); }
+                    if (players[1].player_spriteposition_y > players[0].player_spriteposition_y) { score_y = (int)(screen_y - players[1].player_spriteposition_y - 200); }
                     else { score_y = 0; }
                 }
             }
@@ -310,14 +310,14 @@ namespace SpaceWorm2
         {
             if (for_player == 0)
             {
-                spriteBatch.Draw(balken_tex[1], new Rectangle(screen_x / 2 - 5, 0, screen_x / 2, 720), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(screen_x / 2 - 5, 0, screen_x / 2, screen_y), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
             }
             else
             {
 
                 if (for_player == 1)
                 {
-                    spriteBatch.Draw(balken_tex[1], new Rectangle(0, 0, 5, 720), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
+                    spriteBatch.Draw(balken_tex[1], new Rectangle(0, 0, 5, screen_y), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
                 }
             }
         }

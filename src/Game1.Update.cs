@@ -708,7 +708,7 @@ namespace SpaceWorm2
                                     players[i].belch_direktion = Vector2.Transform(new Vector2(0.0f, -1f), matrix);
                                     players[i].belch_angel = players[i].player_angel;
                                     players[i].belchpos.X = players[i].player_spriteposition;
-                                    players[i].belchpos.Y = 720 - players[i].player_spriteposition_y;
+                                    players[i].belchpos.Y = screen_y - players[i].player_spriteposition_y;
                                     players[i].belchfaktor = 1;
                                     players[i].belch = players[i].belch - 10;
                                     sound_belch.Play();
