@@ -14,8 +14,7 @@ namespace SpaceWorm2
     {
         protected override void Draw(GameTime gameTime)
         {
-            float scale;
-            scale = 1.0f;
+            float scale = 1.0f;
             if (numberofplayers > 2)
                 scale = 0.5f;
             Matrix spriteScale = Matrix.CreateScale(scale);

@@ -17,9 +17,7 @@ namespace SpaceWorm2
         public void DrawScoreBoard(int for_player)
         {
 
-            int unschaerfe;
-
-            unschaerfe = 0;
+            int unschaerfe = 0;
 
             if (for_player == 1 && coop)
             {
@@ -130,9 +128,7 @@ namespace SpaceWorm2
         public void DrawRescue(int for_player)
         {
 
-            int unschaerfe;
-
-            unschaerfe = 0;
+            int unschaerfe = 0;
 
             if (for_player == 2 && coop)
             {
@@ -169,12 +165,9 @@ namespace SpaceWorm2
             int X = (int)(screen_x / 2 + players[for_player].belchpos.X + players[for_player].player_position.X);
             int Y = (int)(players[for_player].belchpos.Y);
 
-            Matrix myMatrix;
-            myMatrix = Matrix.CreateRotationZ(MathHelper.ToRadians(90));
+            Matrix myMatrix = Matrix.CreateRotationZ(MathHelper.ToRadians(90));
 
-            Vector2 beam_direction;
-            beam_direction = new Vector2(0, 0);
-            beam_direction = Vector2.Transform(players[for_player].belch_direktion, myMatrix);
+            Vector2 beam_direction = Vector2.Transform(players[for_player].belch_direktion, myMatrix);
 
             int mX;
             int mY;
@@ -268,9 +261,7 @@ namespace SpaceWorm2
         public void DrawMenue()
         {
 
-            int menuey;
-
-            menuey = 110;
+            int menuey = 110;
 
             for (int i = 0; i < 6; i++)
             {

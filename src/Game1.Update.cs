@@ -357,7 +357,7 @@ namespace SpaceWorm2
                 if (GameControls[players[0].Controller_Nr].IsConnected == false && GameControls[players[1].Controller_Nr].IsConnected == false)
                 {
                     GameMode = -20;
-                    players[0].player_isAlive = false; ;
+                    players[0].player_isAlive = false;
                     players[1].player_isAlive = false;
                     players[0].Connected = false;
                     players[1].Connected = false;
@@ -441,9 +441,7 @@ namespace SpaceWorm2
                                 {
                                     p = 0;
                                 }
-                                String thisname;
-                                thisname = "";
-                                thisname = new string(players[p].input_name);
+                                String thisname = new string(players[p].input_name);
                                 players[p].last_input[0] = players[p].input_name[0];
                                 players[p].last_input[1] = players[p].input_name[1];
                                 players[p].last_input[2] = players[p].input_name[2];
