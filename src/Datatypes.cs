@@ -48,7 +48,7 @@ namespace SpaceWorm2
     }
 
     /// <summary>
-    /// hier stecken alle Informationen, die den/> einzelen Wurm kennzeichnen
+    /// hier stecken alle Informationen, die den einzelen Wurm kennzeichnen
     /// </summary>
     public struct PlayerData
     {

@@ -402,18 +402,18 @@ namespace SpaceWorm2
 
 
 
-      spriteBatch.Draw(balken_tex[1], new Rectangle(((int)(swap_fx * 40 + players[for_player].player_position.X)), ((int)(swap_fy * 40 - 200 + (players[for_player].player_position.Y % 40))), 40, 40), Color.White);
+      spriteBatch.Draw(balken_tex[1], new Rectangle(((int)(checked_x * 40 + players[for_player].player_position.X)), ((int)(checked_y * 40 - 200 + (players[for_player].player_position.Y % 40))), 40, 40), Color.White);
 
     }
     void CheckCollision(int for_player)
     {
-      int swap = screen_x / 2 + (int)players[for_player].player_spriteposition;
+      int worm_x = screen_x / 2 + (int)players[for_player].player_spriteposition;
       int check_x = 0;
       int check_y = 0;
 
       for (int x = 0; x <= 31; x++)
       {
-        if (((x * 40) <= swap) && ((x * 40 + 40) >= swap))
+        if (((x * 40) <= worm_x) && ((x * 40 + 40) >= worm_x))
           check_x = x;
 
       }
@@ -427,8 +427,8 @@ namespace SpaceWorm2
       if (check_y > 23)
         check_y = 23;
 
-      swap_fx = check_x;
-      swap_fy = check_y;
+      checked_x = check_x;
+      checked_y = check_y;
 
       if (kindOfTerrain[for_player].feld[check_x, check_y] == 0)
       {
@@ -709,11 +709,11 @@ namespace SpaceWorm2
 
     }
 
-    public Color[] GetColorMap(Texture2D swapTexture)
+    public Color[] GetColorMap(Texture2D texture)
     {
-      Color[] retVal = new Color[swapTexture.Width * swapTexture.Height];
+      Color[] retVal = new Color[texture.Width * texture.Height];
 
-      swapTexture.GetData(retVal);
+      texture.GetData(retVal);
 
       return retVal;
 

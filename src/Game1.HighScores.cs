@@ -28,8 +28,7 @@ namespace SpaceWorm2
                     new Vector2(0, 0), 1f, SpriteEffects.None, 0.05f);
 
             int charpos;
-            int xxx;
-            int zzz;
+            int pos_x;
             int i;
             string s;
             int j;
@@ -39,7 +38,7 @@ namespace SpaceWorm2
             {
 
                 charpos = 0;
-                xxx = 0;
+                pos_x = 0;
 
                 for (i = 0; i < 3; i++)
                 {
@@ -156,12 +155,12 @@ namespace SpaceWorm2
                                 break;
                         }
 
-                        spriteBatch.Draw(chara_tex[charpos], new Vector2(190 + xxx, top + (y * 52)),
+                        spriteBatch.Draw(chara_tex[charpos], new Vector2(190 + pos_x, top + (y * 52)),
                                 new Rectangle(0, 0, chara_tex[charpos].Width, chara_tex[charpos].Height),
                                 Color.White, 0f, new Vector2(0, 0), 0.8f,
                                 SpriteEffects.None, 0.04f);
 
-                        xxx = xxx + (int)(chara_tex[charpos].Width * 0.8f) + 5;
+                        pos_x = pos_x + (int)(chara_tex[charpos].Width * 0.8f) + 5;
 
                     }
 
@@ -169,16 +168,16 @@ namespace SpaceWorm2
 
                 s = "" + akt_hs.Score[y];
 
-                xxx = 0;
+                pos_x = 0;
 
                 for (j = s.Length - 1; j >= 0; j--)
                 {
 
                     charpos = System.Convert.ToInt32(s.Substring(j, 1));
 
-                    spriteBatch.Draw(char_tex[charpos], new Vector2(590 - xxx - char_tex[charpos].Width, top + (y * 52)), new Rectangle(0, 0, char_tex[charpos].Width, char_tex[charpos].Height), Color.White, 0f, new Vector2(0, 0), 0.8f, SpriteEffects.None, 0.04f);
+                    spriteBatch.Draw(char_tex[charpos], new Vector2(590 - pos_x - char_tex[charpos].Width, top + (y * 52)), new Rectangle(0, 0, char_tex[charpos].Width, char_tex[charpos].Height), Color.White, 0f, new Vector2(0, 0), 0.8f, SpriteEffects.None, 0.04f);
 
-                    xxx = xxx + char_tex[charpos].Width;
+                    pos_x = pos_x + char_tex[charpos].Width;
                 }
             }
 
@@ -193,7 +192,7 @@ namespace SpaceWorm2
             {
 
                 charpos = 0;
-                xxx = 0;
+                pos_x = 0;
 
                 for (i = 0; i < 3; i++)
                 {
@@ -310,17 +309,17 @@ namespace SpaceWorm2
                                 break;
                         }
 
-                        spriteBatch.Draw(chara_tex[charpos], new Vector2(795 + xxx, top + (y * 52)),
+                        spriteBatch.Draw(chara_tex[charpos], new Vector2(795 + pos_x, top + (y * 52)),
                                 new Rectangle(0, 0, chara_tex[charpos].Width, chara_tex[charpos].Height),
                                 Color.White, 0f, new Vector2(0, 0), 0.8f,
                                 SpriteEffects.None, 0.04f);
 
-                        xxx = xxx + (int)(chara_tex[charpos].Width * 0.8f) + 5;
+                        pos_x = pos_x + (int)(chara_tex[charpos].Width * 0.8f) + 5;
                     }
 
                 }
 
-                zzz = 0;
+                pos_x = 0;
 
                 s = "" + akt_hs2.Score[y];
 
@@ -329,9 +328,9 @@ namespace SpaceWorm2
 
                     charpos = System.Convert.ToInt32(s.Substring(j, 1));
 
-                    spriteBatch.Draw(char_tex[charpos], new Vector2(1180 - zzz - char_tex[charpos].Width, top + (y * 52)), new Rectangle(0, 0, char_tex[charpos].Width, char_tex[charpos].Height), Color.White, 0f, new Vector2(0, 0), 0.8f, SpriteEffects.None, 0.04f);
+                    spriteBatch.Draw(char_tex[charpos], new Vector2(1180 - pos_x - char_tex[charpos].Width, top + (y * 52)), new Rectangle(0, 0, char_tex[charpos].Width, char_tex[charpos].Height), Color.White, 0f, new Vector2(0, 0), 0.8f, SpriteEffects.None, 0.04f);
 
-                    zzz = zzz + char_tex[charpos].Width;
+                    pos_x = pos_x + char_tex[charpos].Width;
                 }
 
             }
@@ -948,15 +947,15 @@ namespace SpaceWorm2
 
                     s = Convert.ToString(players[0].score); //wert
 
-                    int xxx = 0;
+                    int pos_x = 0;
 
                     for (int j = s.Length - 1; j >= 0; j--)
                     {
-                        xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
+                        pos_x = pos_x + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    if (lastgame == 1 || lastgame == 2) { xxx = 150 + (ls_tex[0].Width / 2 - xxx / 2); }
-                    else if (lastgame == 0) { xxx = screen_x / 2 - xxx / 2; }
+                    if (lastgame == 1 || lastgame == 2) { pos_x = 150 + (ls_tex[0].Width / 2 - pos_x / 2); }
+                    else if (lastgame == 0) { pos_x = screen_x / 2 - pos_x / 2; }
 
                     for (int j = 0; j < s.Length; j++)
                     {
@@ -964,12 +963,12 @@ namespace SpaceWorm2
                         if (ScoreBoardForPlayer == 0 || GameMode != -5)
                         {
                             spriteBatch.Draw(char_tex[System.Convert.ToInt32(s.Substring(j, 1))],
-                                new Rectangle(xxx, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
+                                new Rectangle(pos_x, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
                                 new Rectangle(0, 0, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width,
                                     char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Height),
                                     Color.White, 0f, new Vector2(0, 0), SpriteEffects.None, 0.2f);
                         }
-                        xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
+                        pos_x = pos_x + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
                 }
@@ -982,23 +981,23 @@ namespace SpaceWorm2
 
                     s = Convert.ToString(players[1].score); //wert
 
-                    int xxx = 0;
+                    int pos_x = 0;
 
                     for (int j = s.Length - 1; j >= 0; j--)
                     {
-                        xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
+                        pos_x = pos_x + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    xxx = 150 + (ls_tex[0].Width / 2 - xxx / 2);
+                    pos_x = 150 + (ls_tex[0].Width / 2 - pos_x / 2);
 
                     for (int j = 0; j < s.Length; j++)
                     {
                         spriteBatch.Draw(char_tex[System.Convert.ToInt32(s.Substring(j, 1))],
-                            new Rectangle(xxx, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
+                            new Rectangle(pos_x, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
                             new Rectangle(0, 0, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width,
                                 char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Height),
                                 Color.White, 0f, new Vector2(0, 0), SpriteEffects.None, 0.2f);
-                        xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
+                        pos_x = pos_x + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
                 }
@@ -1009,24 +1008,24 @@ namespace SpaceWorm2
 
                     s = Convert.ToString(players[1].score); //wert
 
-                    int xxx = 0;
+                    int pos_x = 0;
 
                     for (int j = s.Length - 1; j >= 0; j--)
                     {
-                        xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
+                        pos_x = pos_x + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    xxx = (1130) - ls_tex[1].Width + ls_tex[1].Width / 2 - xxx / 2;
+                    pos_x = (1130) - ls_tex[1].Width + ls_tex[1].Width / 2 - pos_x / 2;
 
 
                     for (int j = 0; j < s.Length; j++)
                     {
                         spriteBatch.Draw(char_tex[System.Convert.ToInt32(s.Substring(j, 1))],
-                            new Rectangle(xxx, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
+                            new Rectangle(pos_x, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
                             new Rectangle(0, 0, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width,
                                 char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Height),
                                 Color.White, 0f, new Vector2(0, 0), SpriteEffects.None, 0.2f);
-                        xxx = xxx +
+                        pos_x = pos_x +
                             char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
                 }
@@ -1039,23 +1038,23 @@ namespace SpaceWorm2
 
                     s = Convert.ToString(players[0].score + players[1].score);
 
-                    int xxx = 0;
+                    int pos_x = 0;
 
                     for (int j = s.Length - 1; j >= 0; j--)
                     {
-                        xxx = xxx + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
+                        pos_x = pos_x + char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 
-                    xxx = screen_x / 2 - xxx / 2;
+                    pos_x = screen_x / 2 - pos_x / 2;
 
                     for (int j = 0; j < s.Length; j++)
                     {
                         spriteBatch.Draw(char_tex[System.Convert.ToInt32(s.Substring(j, 1))],
-                            new Rectangle(xxx, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
+                            new Rectangle(pos_x, 620, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width, ls_tex[0].Height),
                             new Rectangle(0, 0, char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width,
                                 char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Height),
                                 Color.White, 0f, new Vector2(0, 0), SpriteEffects.None, 0.2f);
-                        xxx = xxx +
+                        pos_x = pos_x +
                             char_tex[System.Convert.ToInt32(s.Substring(j, 1))].Width;
                     }
 

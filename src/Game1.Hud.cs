@@ -17,14 +17,14 @@ namespace SpaceWorm2
         public void DrawScoreBoard(int for_player)
         {
 
-            int unschaerfe = 0;
+            int offset_x = 0;
 
             if (for_player == 1 && coop)
             {
-                unschaerfe = screen_x - scoreBoard.Width - 105 - 15 - 10;
+                offset_x = screen_x - scoreBoard.Width - 105 - 15 - 10;
             }
 
-            spriteBatch.Draw(scoreBoard, new Vector2(75 + unschaerfe, 40), new Rectangle(0, 0, scoreBoard.Width, scoreBoard.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.2f);
+            spriteBatch.Draw(scoreBoard, new Vector2(75 + offset_x, 40), new Rectangle(0, 0, scoreBoard.Width, scoreBoard.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.2f);
 
             string s1 = Convert.ToString(players[for_player].score);
             int pos_s = 440;
@@ -32,7 +32,7 @@ namespace SpaceWorm2
             for (int i = s1.Length - 1; i >= 0; i--)
             {
 
-                spriteBatch.Draw(char_tex[Convert.ToInt32(s1.Substring(i, 1))], new Rectangle(65 + pos_s - char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width + unschaerfe, 53, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Height), new Rectangle(0, 0, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Height), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.2f);
+                spriteBatch.Draw(char_tex[Convert.ToInt32(s1.Substring(i, 1))], new Rectangle(65 + pos_s - char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width + offset_x, 53, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Height), new Rectangle(0, 0, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width, char_tex[Convert.ToInt32(s1.Substring(i, 1))].Height), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.2f);
                 pos_s -= char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width;
 
             }
@@ -40,14 +40,14 @@ namespace SpaceWorm2
             if (players[for_player].multi != 0)
             {
 
-                spriteBatch.Draw(multi_tex[players[for_player].multi - 1], new Rectangle(485 + unschaerfe, 80, multi_tex[players[for_player].multi - 1].Width, multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100 / 2), new Rectangle(0, 0, multi_tex[players[for_player].multi - 1].Width, multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.1f);
-                spriteBatch.Draw(multifull_tex[players[for_player].multi - 1], new Rectangle(485 + unschaerfe, 80 + multi_tex[players[for_player].multi - 1].Height / 2 * (int)players[for_player].multicount / 100, multi_tex[players[for_player].multi - 1].Width, (multi_tex[players[for_player].multi - 1].Height - multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100) / 2), new Rectangle(0, multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100, multi_tex[players[for_player].multi - 1].Width, multi_tex[players[for_player].multi - 1].Height - multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(multi_tex[players[for_player].multi - 1], new Rectangle(485 + offset_x, 80, multi_tex[players[for_player].multi - 1].Width, multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100 / 2), new Rectangle(0, 0, multi_tex[players[for_player].multi - 1].Width, multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(multifull_tex[players[for_player].multi - 1], new Rectangle(485 + offset_x, 80 + multi_tex[players[for_player].multi - 1].Height / 2 * (int)players[for_player].multicount / 100, multi_tex[players[for_player].multi - 1].Width, (multi_tex[players[for_player].multi - 1].Height - multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100) / 2), new Rectangle(0, multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100, multi_tex[players[for_player].multi - 1].Width, multi_tex[players[for_player].multi - 1].Height - multi_tex[players[for_player].multi - 1].Height * (int)players[for_player].multicount / 100), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.1f);
 
             }
 
             //energy bar
-            spriteBatch.Draw(balken_tex[0], new Rectangle(190 + unschaerfe, 108, 300 + 16, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.22f);
-            spriteBatch.Draw(balken_tex[0], new Rectangle(190 + unschaerfe, 108 + 33, 300 + 16, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.22f);
+            spriteBatch.Draw(balken_tex[0], new Rectangle(190 + offset_x, 108, 300 + 16, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.22f);
+            spriteBatch.Draw(balken_tex[0], new Rectangle(190 + offset_x, 108 + 33, 300 + 16, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.22f);
 
             Color balkencolor;
 
@@ -60,7 +60,7 @@ namespace SpaceWorm2
                 balkencolor = Color.White;
             }
 
-            spriteBatch.Draw(balken_tex[1], new Rectangle(190 + unschaerfe, 108, (int)(3.16 * players[for_player].brake), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
+            spriteBatch.Draw(balken_tex[1], new Rectangle(190 + offset_x, 108, (int)(3.16 * players[for_player].brake), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
 
             if (players[for_player].belch >= 90)
             {
@@ -70,17 +70,17 @@ namespace SpaceWorm2
             {
                 balkencolor = Color.White;
             }
-            spriteBatch.Draw(balken_tex[2], new Rectangle(190 + unschaerfe, 108 + 33, (int)(3.16 * players[for_player].belch), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
+            spriteBatch.Draw(balken_tex[2], new Rectangle(190 + offset_x, 108 + 33, (int)(3.16 * players[for_player].belch), 12), new Rectangle(0, 0, 300, 4), balkencolor, 0, new Vector2(0, 0), SpriteEffects.None, 0.21f);
 
             int pos_h = 40;
-            unschaerfe += 13;
+            offset_x += 13;
 
             if (players[for_player].speedmode > 0)
             {
 
-                spriteBatch.Draw(turbo, new Vector2(75 + unschaerfe, 700 - turbo.Height - pos_h), new Rectangle(0, 0, turbo.Width, turbo.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
-                spriteBatch.Draw(balken_tex[0], new Rectangle(288 + unschaerfe, 700 - turbo.Height + 2 - pos_h, 288, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
-                spriteBatch.Draw(balken_tex[1], new Rectangle(288 + unschaerfe, 700 - turbo.Height + 2 - pos_h, (int)(2.88f * players[for_player].speedmode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
+                spriteBatch.Draw(turbo, new Vector2(75 + offset_x, 700 - turbo.Height - pos_h), new Rectangle(0, 0, turbo.Width, turbo.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
+                spriteBatch.Draw(balken_tex[0], new Rectangle(288 + offset_x, 700 - turbo.Height + 2 - pos_h, 288, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(288 + offset_x, 700 - turbo.Height + 2 - pos_h, (int)(2.88f * players[for_player].speedmode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
 
                 pos_h = pos_h + turbo.Height + 10;
 
@@ -89,9 +89,9 @@ namespace SpaceWorm2
             if (players[for_player].mirrormode > 0)
             {
 
-                spriteBatch.Draw(mirror, new Vector2(75 + unschaerfe, 700 - mirror.Height - pos_h), new Rectangle(0, 0, mirror.Width, mirror.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
-                spriteBatch.Draw(balken_tex[0], new Rectangle(288 + unschaerfe, 700 - mirror.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
-                spriteBatch.Draw(balken_tex[1], new Rectangle(288 + unschaerfe, 700 - mirror.Height + 2 - pos_h, (int)(2.78f * players[for_player].mirrormode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
+                spriteBatch.Draw(mirror, new Vector2(75 + offset_x, 700 - mirror.Height - pos_h), new Rectangle(0, 0, mirror.Width, mirror.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
+                spriteBatch.Draw(balken_tex[0], new Rectangle(288 + offset_x, 700 - mirror.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(288 + offset_x, 700 - mirror.Height + 2 - pos_h, (int)(2.78f * players[for_player].mirrormode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
 
                 pos_h = pos_h + mirror.Height + 10;
 
@@ -100,9 +100,9 @@ namespace SpaceWorm2
             if (players[for_player].slowmode > 0)
             {
 
-                spriteBatch.Draw(brake, new Vector2(75 + unschaerfe, 700 - brake.Height - pos_h), new Rectangle(0, 0, brake.Width, brake.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
-                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + unschaerfe, 700 - brake.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
-                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + unschaerfe, 700 - brake.Height + 2 - pos_h, (int)(2.78f * players[for_player].slowmode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
+                spriteBatch.Draw(brake, new Vector2(75 + offset_x, 700 - brake.Height - pos_h), new Rectangle(0, 0, brake.Width, brake.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
+                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + offset_x, 700 - brake.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + offset_x, 700 - brake.Height + 2 - pos_h, (int)(2.78f * players[for_player].slowmode), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
 
                 pos_h = pos_h + brake.Height + 10;
 
@@ -111,9 +111,9 @@ namespace SpaceWorm2
             if (players[for_player].invisible > 0)
             {
 
-                spriteBatch.Draw(invisible, new Vector2(75 + unschaerfe, 700 - invisible.Height - pos_h), new Rectangle(0, 0, invisible.Width, invisible.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
-                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + unschaerfe, 700 - invisible.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
-                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + unschaerfe, 700 - invisible.Height + 2 - pos_h, (int)(2.78f * players[for_player].invisible), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
+                spriteBatch.Draw(invisible, new Vector2(75 + offset_x, 700 - invisible.Height - pos_h), new Rectangle(0, 0, invisible.Width, invisible.Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.05f);
+                spriteBatch.Draw(balken_tex[0], new Rectangle(286 + offset_x, 700 - invisible.Height + 2 - pos_h, 278, 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.055f);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(286 + offset_x, 700 - invisible.Height + 2 - pos_h, (int)(2.78f * players[for_player].invisible), 12), new Rectangle(0, 0, 300, 4), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.054f);
 
                 pos_h = pos_h + brake.Height + 10;
 
@@ -128,18 +128,18 @@ namespace SpaceWorm2
         public void DrawRescue(int for_player)
         {
 
-            int unschaerfe = 0;
+            int offset_x = 0;
 
             if (for_player == 2 && coop)
             {
-                unschaerfe = screen_x - scoreBoard.Width - 105 - 15 - 10;
+                offset_x = screen_x - scoreBoard.Width - 105 - 15 - 10;
             }
 
             if (for_player == 1)
             {
-                spriteBatch.Draw(rescueTex[0], new Vector2(75 + unschaerfe, 40), new Rectangle(0, 0, rescueTex[0].Width, rescueTex[0].Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.006f);
+                spriteBatch.Draw(rescueTex[0], new Vector2(75 + offset_x, 40), new Rectangle(0, 0, rescueTex[0].Width, rescueTex[0].Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.006f);
 
-                spriteBatch.Draw(star, new Vector2(75 + unschaerfe + 315, 80), new Rectangle(0, 0, star.Width, star.Height), Color.White, coinangel, new Vector2(star.Width / 2, star.Height / 2), 2, SpriteEffects.None, 0.005f);
+                spriteBatch.Draw(star, new Vector2(75 + offset_x + 315, 80), new Rectangle(0, 0, star.Width, star.Height), Color.White, coinangel, new Vector2(star.Width / 2, star.Height / 2), 2, SpriteEffects.None, 0.005f);
 
 
             }
@@ -147,9 +147,9 @@ namespace SpaceWorm2
             if (for_player == 2)
             {
 
-                spriteBatch.Draw(rescueTex[1], new Vector2(75 + unschaerfe, 40), new Rectangle(0, 0, rescueTex[1].Width, rescueTex[1].Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.006f);
+                spriteBatch.Draw(rescueTex[1], new Vector2(75 + offset_x, 40), new Rectangle(0, 0, rescueTex[1].Width, rescueTex[1].Height), Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0.006f);
 
-                spriteBatch.Draw(star, new Vector2(75 + unschaerfe + 315, 80), new Rectangle(0, 0, star.Width, star.Height), Color.White, coinangel, new Vector2(star.Width / 2, star.Height / 2), 2, SpriteEffects.None, 0.005f);
+                spriteBatch.Draw(star, new Vector2(75 + offset_x + 315, 80), new Rectangle(0, 0, star.Width, star.Height), Color.White, coinangel, new Vector2(star.Width / 2, star.Height / 2), 2, SpriteEffects.None, 0.005f);
 
             }
         }

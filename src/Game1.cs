@@ -32,8 +32,8 @@ namespace SpaceWorm2
         SpriteFont font2;
         Song bgSong;
         int purchasecount = 0;
-        int swap_fx = 0;
-        int swap_fy = 0;
+        int checked_x = 0;
+        int checked_y = 0;
         HighScoreData akt_hs = new HighScoreData(10);
         HighScoreData akt_hs2 = new HighScoreData(10);
         int behind_pictures = 9;
