@@ -23,14 +23,14 @@ namespace SpaceWorm2
       {
         for (int x = 0; x < 31; x++)
         {
-          kindOfTerrain[for_player].feld[x, y] = kindOfTerrain[for_player].feld[x, (y - 1)];
-          kindOfTerrain[for_player].feld_typ[x, y] = kindOfTerrain[for_player].feld_typ[x, (y - 1)];
-          kindOfTerrain[for_player].goodie[x, y] = kindOfTerrain[for_player].goodie[x, (y - 1)];
+          terrain[for_player].feld[x, y] = terrain[for_player].feld[x, (y - 1)];
+          terrain[for_player].feld_typ[x, y] = terrain[for_player].feld_typ[x, (y - 1)];
+          terrain[for_player].goodie[x, y] = terrain[for_player].goodie[x, (y - 1)];
           
         }
 
         //texturnumber transformation
-        kindOfTerrain[for_player].textur_nr[y] = kindOfTerrain[for_player].textur_nr[(y - 1)];
+        terrain[for_player].textur_nr[y] = terrain[for_player].textur_nr[(y - 1)];
       }
 
 
@@ -45,10 +45,10 @@ namespace SpaceWorm2
 
       for(int x = 0; x < 31; x++)
       {
-        if ((x <= start_value && kindOfTerrain[for_player].feld[x, 0] != 0) || (start_value == -1 && kindOfTerrain[for_player].feld[x, 0] != 0))
+        if ((x <= start_value && terrain[for_player].feld[x, 0] != 0) || (start_value == -1 && terrain[for_player].feld[x, 0] != 0))
           start_value = x;
 
-        if ((x >= end_value && kindOfTerrain[for_player].feld[x, 0] != 0) || (end_value == -1 && kindOfTerrain[for_player].feld[x, 0] != 0))
+        if ((x >= end_value && terrain[for_player].feld[x, 0] != 0) || (end_value == -1 && terrain[for_player].feld[x, 0] != 0))
           end_value = x;
 
       }
@@ -61,10 +61,10 @@ namespace SpaceWorm2
       }
       
       //search for underground gaps
-      if (kindOfTerrain[for_player].feld[start_value - 1, 1] == 0 && kindOfTerrain[for_player].feld[start_value, 1] != 0 && kindOfTerrain[for_player].feld[start_value, 2] != 0)
+      if (terrain[for_player].feld[start_value - 1, 1] == 0 && terrain[for_player].feld[start_value, 1] != 0 && terrain[for_player].feld[start_value, 2] != 0)
         start_underground = true;
 
-      if (kindOfTerrain[for_player].feld[end_value + 1, 1] == 0 && kindOfTerrain[for_player].feld[end_value, 1] != 0 && kindOfTerrain[for_player].feld[end_value, 2] != 0)
+      if (terrain[for_player].feld[end_value + 1, 1] == 0 && terrain[for_player].feld[end_value, 1] != 0 && terrain[for_player].feld[end_value, 2] != 0)
         end_underground = true;
 
       
@@ -151,7 +151,7 @@ namespace SpaceWorm2
 
       //filling the new row with values
 
-      kindOfTerrain[for_player].textur_nr[0] = textur_z[for_player] % TerrainTexturInfo[(players[for_player].usetex - 1)].NumberOfTex;
+      terrain[for_player].textur_nr[0] = textur_z[for_player] % TerrainTexturInfo[(players[for_player].usetex - 1)].NumberOfTex;
 
       generator = new Random();
 
@@ -159,8 +159,8 @@ namespace SpaceWorm2
       {
         if (x >= new_start && x <= new_end)
         {
-          kindOfTerrain[for_player].feld[x, 0] = players[for_player].usetex;
-          kindOfTerrain[for_player].feld_typ[x, 0] = 1;
+          terrain[for_player].feld[x, 0] = players[for_player].usetex;
+          terrain[for_player].feld_typ[x, 0] = 1;
 
           next_value = generator.Next(1000);
           if (players[for_player].floadto_alpha > 0)
@@ -175,36 +175,36 @@ namespace SpaceWorm2
               next_value = generator.Next(4);
 
               if (next_value == 0)
-                kindOfTerrain[for_player].goodie[x, 1] = 3; //speed
+                terrain[for_player].goodie[x, 1] = 3; //speed
 
               if (next_value == 1)
-                kindOfTerrain[for_player].goodie[x, 1] = 4; //mirror
+                terrain[for_player].goodie[x, 1] = 4; //mirror
 
               if (next_value == 2 && !coop)
-                kindOfTerrain[for_player].goodie[x, 1] = 5; //slow
+                terrain[for_player].goodie[x, 1] = 5; //slow
 
               if (next_value == 2 && coop && players[0].player_isAlive && !players[1].player_isAlive)
-                kindOfTerrain[for_player].goodie[x, 1] = 5;
+                terrain[for_player].goodie[x, 1] = 5;
 
               if (next_value == 2 && coop && !players[0].player_isAlive && players[1].player_isAlive)
-                kindOfTerrain[for_player].goodie[x, 1] = 5;
+                terrain[for_player].goodie[x, 1] = 5;
 
               if (next_value == 3)
-                kindOfTerrain[for_player].goodie[x, 1] = 6; //invisible
+                terrain[for_player].goodie[x, 1] = 6; //invisible
             }
             else
             {
               if (next_value <= (leveldata[players[for_player].level].goodie))
-                kindOfTerrain[for_player].goodie[x, 1] = 1;   //sprout food
+                terrain[for_player].goodie[x, 1] = 1;   //sprout food
 
               else if ((next_value > (leveldata[players[for_player].level].goodie)) && (next_value <= ((leveldata[players[for_player].level].goodie) + (leveldata[players[for_player].level].coke))))
-                kindOfTerrain[for_player].goodie[x, 1] = 2;   //coke
+                terrain[for_player].goodie[x, 1] = 2;   //coke
 
               else if ((next_value > ((leveldata[players[for_player].level].goodie) + (leveldata[players[for_player].level].coke))) && (next_value <= ((leveldata[players[for_player].level].goodie) + (leveldata[players[for_player].level].coke) + (leveldata[players[for_player].level].poison))))
-                kindOfTerrain[for_player].goodie[x, 1] = 101;  //poison
+                terrain[for_player].goodie[x, 1] = 101;  //poison
 
               else if ((next_value >= ((leveldata[players[for_player].level].goodie) + (leveldata[players[for_player].level].coke) + (leveldata[players[for_player].level].poison))) && (next_value < ((leveldata[players[for_player].level].goodie) + (leveldata[players[for_player].level].coke) + (leveldata[players[for_player].level].poison) + (leveldata[players[for_player].level].death))))
-                kindOfTerrain[for_player].goodie[x, 1] = 201;  //death
+                terrain[for_player].goodie[x, 1] = 201;  //death
             }
 
 
@@ -213,8 +213,8 @@ namespace SpaceWorm2
         }
         else
         {
-          kindOfTerrain[for_player].feld[x, 0] = 0;
-          kindOfTerrain[for_player].feld_typ[x, 0] = 0;
+          terrain[for_player].feld[x, 0] = 0;
+          terrain[for_player].feld_typ[x, 0] = 0;
         }
 
 
@@ -222,56 +222,56 @@ namespace SpaceWorm2
 
 
       //feldconvertion for texture mapping
-      if (kindOfTerrain[for_player].feld[start_value, 1] != 0 && kindOfTerrain[for_player].feld[start_value - 1, 1] == 0)
-        kindOfTerrain[for_player].feld_typ[start_value, 1] = 2; // top out left
+      if (terrain[for_player].feld[start_value, 1] != 0 && terrain[for_player].feld[start_value - 1, 1] == 0)
+        terrain[for_player].feld_typ[start_value, 1] = 2; // top out left
 
-      else if (kindOfTerrain[for_player].feld[start_value + 1, 1] != 0 && kindOfTerrain[for_player].feld[start_value - 1, 1] == 0)
-        kindOfTerrain[for_player].feld_typ[start_value + 1, 1] = 2;   // underground left
+      else if (terrain[for_player].feld[start_value + 1, 1] != 0 && terrain[for_player].feld[start_value - 1, 1] == 0)
+        terrain[for_player].feld_typ[start_value + 1, 1] = 2;   // underground left
 
-      if (kindOfTerrain[for_player].feld[end_value, 1] != 0 && kindOfTerrain[for_player].feld[end_value + 1, 1] == 0)
-        kindOfTerrain[for_player].feld_typ[end_value, 1] = 3;    // top out right
+      if (terrain[for_player].feld[end_value, 1] != 0 && terrain[for_player].feld[end_value + 1, 1] == 0)
+        terrain[for_player].feld_typ[end_value, 1] = 3;    // top out right
 
-      else if (kindOfTerrain[for_player].feld[end_value - 1, 1] != 0 && kindOfTerrain[for_player].feld[end_value + 1, 1] == 0)
-        kindOfTerrain[for_player].feld_typ[end_value - 1, 1] = 3;  // underground right
-
-
-      if (kindOfTerrain[for_player].feld[start_value, 1] != 0 && kindOfTerrain[for_player].feld[start_value - 1, 1] != 0)
-        kindOfTerrain[for_player].feld_typ[start_value - 1, 1] = 4;  //line left
+      else if (terrain[for_player].feld[end_value - 1, 1] != 0 && terrain[for_player].feld[end_value + 1, 1] == 0)
+        terrain[for_player].feld_typ[end_value - 1, 1] = 3;  // underground right
 
 
-      if (kindOfTerrain[for_player].feld[end_value, 1] != 0 && kindOfTerrain[for_player].feld[end_value + 1, 1] != 0)
-        kindOfTerrain[for_player].feld_typ[end_value + 1, 1] = 5;  //line right
+      if (terrain[for_player].feld[start_value, 1] != 0 && terrain[for_player].feld[start_value - 1, 1] != 0)
+        terrain[for_player].feld_typ[start_value - 1, 1] = 4;  //line left
 
 
-      if (kindOfTerrain[for_player].feld[start_value, 1] == 0 && kindOfTerrain[for_player].feld[start_value + 1, 1] != 0)
-        kindOfTerrain[for_player].feld_typ[start_value + 1, 1] = 6;    //free left
+      if (terrain[for_player].feld[end_value, 1] != 0 && terrain[for_player].feld[end_value + 1, 1] != 0)
+        terrain[for_player].feld_typ[end_value + 1, 1] = 5;  //line right
 
-      if (kindOfTerrain[for_player].feld[end_value, 1] == 0 && kindOfTerrain[for_player].feld[end_value - 1, 1] != 0)
-        kindOfTerrain[for_player].feld_typ[end_value - 1, 1] = 7;    //free right
+
+      if (terrain[for_player].feld[start_value, 1] == 0 && terrain[for_player].feld[start_value + 1, 1] != 0)
+        terrain[for_player].feld_typ[start_value + 1, 1] = 6;    //free left
+
+      if (terrain[for_player].feld[end_value, 1] == 0 && terrain[for_player].feld[end_value - 1, 1] != 0)
+        terrain[for_player].feld_typ[end_value - 1, 1] = 7;    //free right
 
 
       //convex corner
 
-      if (kindOfTerrain[for_player].feld[start_value, 1] != 0 && kindOfTerrain[for_player].feld[start_value, 2] == 0)
-        kindOfTerrain[for_player].feld_typ[start_value, 1] = 8;    //convex left
+      if (terrain[for_player].feld[start_value, 1] != 0 && terrain[for_player].feld[start_value, 2] == 0)
+        terrain[for_player].feld_typ[start_value, 1] = 8;    //convex left
 
-      if (kindOfTerrain[for_player].feld[end_value, 1] != 0 && kindOfTerrain[for_player].feld[end_value, 2] == 0)
-        kindOfTerrain[for_player].feld_typ[end_value, 1] = 9;    //convex right
+      if (terrain[for_player].feld[end_value, 1] != 0 && terrain[for_player].feld[end_value, 2] == 0)
+        terrain[for_player].feld_typ[end_value, 1] = 9;    //convex right
 
 
       //concave corner
 
-      if (kindOfTerrain[for_player].feld[start_value, 1] != 0 && kindOfTerrain[for_player].feld[start_value - 1, 1] != 0)
-        kindOfTerrain[for_player].feld_typ[start_value, 1] = 10;    //concave left
+      if (terrain[for_player].feld[start_value, 1] != 0 && terrain[for_player].feld[start_value - 1, 1] != 0)
+        terrain[for_player].feld_typ[start_value, 1] = 10;    //concave left
 
-      if (kindOfTerrain[for_player].feld[end_value, 1] != 0 && kindOfTerrain[for_player].feld[end_value + 1, 1] != 0)
-        kindOfTerrain[for_player].feld_typ[end_value, 1] = 11;    //concave right
+      if (terrain[for_player].feld[end_value, 1] != 0 && terrain[for_player].feld[end_value + 1, 1] != 0)
+        terrain[for_player].feld_typ[end_value, 1] = 11;    //concave right
 
       textur_z[for_player]++;
 
       if (coop)
       {
-        kindOfTerrain[1] = kindOfTerrain[0];
+        terrain[1] = terrain[0];
       }
 
     }
@@ -430,21 +430,21 @@ namespace SpaceWorm2
       checked_x = check_x;
       checked_y = check_y;
 
-      if (kindOfTerrain[for_player].feld[check_x, check_y] == 0)
+      if (terrain[for_player].feld[check_x, check_y] == 0)
       {
         CheckDeath(for_player);
         players[for_player].explosion_count = 15;
         sound_death.Play();
       }
 
-      if (kindOfTerrain[for_player].goodie[check_x, check_y] > 0)
-        if (kindOfTerrain[for_player].goodie[check_x, check_y] <= 100)
+      if (terrain[for_player].goodie[check_x, check_y] > 0)
+        if (terrain[for_player].goodie[check_x, check_y] <= 100)
         {
 
-          if (kindOfTerrain[for_player].goodie[check_x, check_y] == 6) //invisible
+          if (terrain[for_player].goodie[check_x, check_y] == 6) //invisible
           {
             sound_invisible.Play();
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+            terrain[for_player].goodie[check_x, check_y] = 0;
             players[for_player].invisible = 100;
             players[for_player].invisible_count = 1;
 
@@ -481,10 +481,10 @@ namespace SpaceWorm2
           }
 
 
-          if (kindOfTerrain[for_player].goodie[check_x, check_y] == 5 && coop && players[0].player_isAlive && !players[1].player_isAlive
-              || kindOfTerrain[for_player].goodie[check_x, check_y] == 5 && coop && !players[0].player_isAlive && players[1].player_isAlive)
+          if (terrain[for_player].goodie[check_x, check_y] == 5 && coop && players[0].player_isAlive && !players[1].player_isAlive
+              || terrain[for_player].goodie[check_x, check_y] == 5 && coop && !players[0].player_isAlive && players[1].player_isAlive)
           {
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+            terrain[for_player].goodie[check_x, check_y] = 0;
             sound_yeah.Play();
             int for_player_swap = 0;
 
@@ -506,10 +506,10 @@ namespace SpaceWorm2
 
           }
 
-          if (kindOfTerrain[for_player].goodie[check_x, check_y] == 5 && !coop || kindOfTerrain[for_player].goodie[check_x, check_y] == 5 && coop && players[0].player_isAlive && players[1].player_isAlive) //slow
+          if (terrain[for_player].goodie[check_x, check_y] == 5 && !coop || terrain[for_player].goodie[check_x, check_y] == 5 && coop && players[0].player_isAlive && players[1].player_isAlive) //slow
           {
             sound_slow.Play();
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+            terrain[for_player].goodie[check_x, check_y] = 0;
             players[for_player].slowmode = 100;
             if (players[for_player].multi == 1)
             {
@@ -541,10 +541,10 @@ namespace SpaceWorm2
             sound_eat.Play();
           }
 
-          if (kindOfTerrain[for_player].goodie[check_x, check_y] == 4) //mirror
+          if (terrain[for_player].goodie[check_x, check_y] == 4) //mirror
           {
             sound_mirror.Play();
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+            terrain[for_player].goodie[check_x, check_y] = 0;
             players[for_player].mirrormode = 100;
             if (players[for_player].multi == 1)
             {
@@ -576,10 +576,10 @@ namespace SpaceWorm2
             sound_eat.Play();
           }
 
-          if (kindOfTerrain[for_player].goodie[check_x, check_y] == 3) //speed
+          if (terrain[for_player].goodie[check_x, check_y] == 3) //speed
           {
             sound_speed.Play();
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+            terrain[for_player].goodie[check_x, check_y] = 0;
             players[for_player].speedmode = 100;
             if (players[for_player].multi == 1)
             {
@@ -611,10 +611,10 @@ namespace SpaceWorm2
             sound_eat.Play();
           }
 
-          if (kindOfTerrain[for_player].goodie[check_x, check_y] == 2) //Cola
+          if (terrain[for_player].goodie[check_x, check_y] == 2) //Cola
           {
             sound_cola.Play();
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+            terrain[for_player].goodie[check_x, check_y] = 0;
             players[for_player].incbelch += 20;
 
             if (players[for_player].multi == 1)
@@ -645,15 +645,15 @@ namespace SpaceWorm2
 
             players[for_player].score_alpha = 1f;
           }
-          else if (kindOfTerrain[for_player].goodie[check_x, check_y] == 1)
+          else if (terrain[for_player].goodie[check_x, check_y] == 1)
           {
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0; // Food
+            terrain[for_player].goodie[check_x, check_y] = 0; // Food
             if (coop)
               if (for_player == 0)
-                kindOfTerrain[1].goodie[check_x, check_y] = 0;
+                terrain[1].goodie[check_x, check_y] = 0;
               else
                 if (for_player == 1)
-                  kindOfTerrain[0].goodie[check_x, check_y] = 0;
+                  terrain[0].goodie[check_x, check_y] = 0;
 
             players[for_player].player_grow += 10;
 
@@ -684,22 +684,22 @@ namespace SpaceWorm2
 
         }
 
-      if (kindOfTerrain[for_player].goodie[check_x, check_y] > 100)   //poison
-        if (kindOfTerrain[for_player].goodie[check_x, check_y] <= 199)
+      if (terrain[for_player].goodie[check_x, check_y] > 100)   //poison
+        if (terrain[for_player].goodie[check_x, check_y] <= 199)
         {
-          kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+          terrain[for_player].goodie[check_x, check_y] = 0;
           players[for_player].player_shrink += 10;
           players[for_player].multi = 0;
           players[for_player].multicount = 100;
           sound_poison.Play();
         }
 
-      if (kindOfTerrain[for_player].goodie[check_x, check_y] > 200)   //death
-        if (kindOfTerrain[for_player].goodie[check_x, check_y] <= 300)
+      if (terrain[for_player].goodie[check_x, check_y] > 200)   //death
+        if (terrain[for_player].goodie[check_x, check_y] <= 300)
         {
           if (players[for_player].blinken_countdown <= 0)
           {
-            kindOfTerrain[for_player].goodie[check_x, check_y] = 0;
+            terrain[for_player].goodie[check_x, check_y] = 0;
             CheckDeath(for_player);
             players[for_player].explosion_count = 15;
             sound_death.Play();

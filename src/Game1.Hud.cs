@@ -184,8 +184,8 @@ namespace SpaceWorm2
                     if (mY > 0 && mY < 23)
                     {
 
-                        if (kindOfTerrain[for_player].goodie[mX, mY] > 100) { kindOfTerrain[for_player].goodie[mX, mY] = 0; }
-                        if (kindOfTerrain[for_player].goodie[mX, mY + 1] > 100) { kindOfTerrain[for_player].goodie[mX, mY + 1] = 0; }
+                        if (terrain[for_player].goodie[mX, mY] > 100) { terrain[for_player].goodie[mX, mY] = 0; }
+                        if (terrain[for_player].goodie[mX, mY + 1] > 100) { terrain[for_player].goodie[mX, mY + 1] = 0; }
 
                     }
                 }

@@ -1128,9 +1128,9 @@ namespace SpaceWorm2
                             {
                                 for (int x = 0; x < 31; x++)
                                 {
-                                    if (kindOfTerrain[i].feld[x, y] != 0)
+                                    if (terrain[i].feld[x, y] != 0)
                                     {
-                                        kindOfTerrain[i].feld[x, y] = players[i].floadto;
+                                        terrain[i].feld[x, y] = players[i].floadto;
                                     }
                                 }
 

@@ -21,7 +21,7 @@ namespace SpaceWorm2
 
         PlayerData[] players;
         PlayerBodyStruct[] playerbody;
-        Terrain[] kindOfTerrain;
+        Terrain[] terrain;
 
 
         TexturContainer[] TerrainTexturInfo;
@@ -252,7 +252,7 @@ namespace SpaceWorm2
             cokeangel_dir = 1;
             coinangel = 0;
             coin_wahrscheinlichkeit = 10;
-            kindOfTerrain = new Terrain[4];
+            terrain = new Terrain[4];
             playerbody = new PlayerBodyStruct[4];
             rightStickVector = new Vector2(0, 0);
             leftStickVector = new Vector2(0, 0);
@@ -341,32 +341,32 @@ namespace SpaceWorm2
                 players[i].input_score = 0;
 
 
-                kindOfTerrain[i].feld = new int[32, 24];
-                kindOfTerrain[i].feld_typ = new int[32, 24];
-                kindOfTerrain[i].goodie = new int[32, 24];
+                terrain[i].feld = new int[32, 24];
+                terrain[i].feld_typ = new int[32, 24];
+                terrain[i].goodie = new int[32, 24];
 
                 for (int j = 10; j <= 25; j++)
                 {
                     for (int k = 0; k <= 23; k++)
                     {
-                        kindOfTerrain[i].feld[j, k] = leveldata[0].usetex;
-                        kindOfTerrain[i].goodie[j, k] = 0;
+                        terrain[i].feld[j, k] = leveldata[0].usetex;
+                        terrain[i].goodie[j, k] = 0;
 
                         if (j == 10)
                         {
-                            kindOfTerrain[i].feld_typ[j, k] = 2;
+                            terrain[i].feld_typ[j, k] = 2;
                         }
                         else if (j == 25)
                         {
-                            kindOfTerrain[i].feld_typ[j, k] = 3;
+                            terrain[i].feld_typ[j, k] = 3;
                         }
                         else
                         {
-                            kindOfTerrain[i].feld_typ[j, k] = 1;
+                            terrain[i].feld_typ[j, k] = 1;
                         }
                     }
                 }
-                kindOfTerrain[i].textur_nr = new int[24];
+                terrain[i].textur_nr = new int[24];
                 textur_z[i] = 0;
 
             }

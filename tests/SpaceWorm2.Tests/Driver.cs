@@ -111,7 +111,7 @@ namespace SpaceWorm2.Tests
 
         public Terrain[] Terrain
         {
-            get { return Get<Terrain[]>("kindOfTerrain"); }
+            get { return Get<Terrain[]>("terrain"); }
         }
 
         /// <summary>Player one's worm lives on: a wide cave around its column, and blinking against skulls.</summary>
