@@ -246,13 +246,13 @@ namespace SpaceWorm2
 
             for (int i = s1.Length - 1; i >= 0; i--)
             {
-                spriteBatch.Draw(char_tex[Convert.ToInt32(players[for_player].scorestring.Substring(i, 1))], new Vector2(score_x + buffer, score_y), new Rectangle(0, 0, char_tex[Convert.ToInt32(players[for_player].scorestring.Substring(i, 1))].Width, char_tex[Convert.ToInt32(players[for_player].scorestring.Substring(i, 1))].Height), new Microsoft.Xna.Framework.Graphics.Color(new Microsoft.Xna.Framework.Vector4(players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha)), 0, new Vector2(0, 0), (2 - players[for_player].score_alpha * 2 * (-1)), SpriteEffects.None, 0.01f);
+                spriteBatch.Draw(char_tex[Convert.ToInt32(players[for_player].scorestring.Substring(i, 1))], new Vector2(score_x + buffer, score_y), new Rectangle(0, 0, char_tex[Convert.ToInt32(players[for_player].scorestring.Substring(i, 1))].Width, char_tex[Convert.ToInt32(players[for_player].scorestring.Substring(i, 1))].Height), new Color(new Vector4(players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha)), 0, new Vector2(0, 0), (2 - players[for_player].score_alpha * 2 * (-1)), SpriteEffects.None, 0.01f);
                 score_x -= char_tex[Convert.ToInt32(s1.Substring(i, 1))].Width * 2;
              }
 
             score_x -= char_plus.Width;
 
-            spriteBatch.Draw(char_plus, new Vector2(score_x + buffer, score_y), new Rectangle(0, 0, char_plus.Width, char_plus.Height), new Microsoft.Xna.Framework.Graphics.Color(new Microsoft.Xna.Framework.Vector4(players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha)), 0, new Vector2(0, 0), (2 - players[for_player].score_alpha * 2 * (-1)), SpriteEffects.None, 0.01f);
+            spriteBatch.Draw(char_plus, new Vector2(score_x + buffer, score_y), new Rectangle(0, 0, char_plus.Width, char_plus.Height), new Color(new Vector4(players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha, players[for_player].score_alpha)), 0, new Vector2(0, 0), (2 - players[for_player].score_alpha * 2 * (-1)), SpriteEffects.None, 0.01f);
         }
         #endregion
 
@@ -270,23 +270,23 @@ namespace SpaceWorm2
 
                 if ((i == 1 || i == 2) && players[1].Connected == false)
                 {
-                    spriteBatch.Draw(MenueTex[2, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0.001f);
+                    spriteBatch.Draw(MenueTex[2, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0.001f);
                 }
                 else
                     if (i == 3 && !gotDevice)
                     {
-                        spriteBatch.Draw(MenueTex[2, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0.001f);
+                        spriteBatch.Draw(MenueTex[2, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0.001f);
                     }
                     else
                         if (MenueSelected != i)
                         {
 
-                            spriteBatch.Draw(MenueTex[0, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0.001f);
+                            spriteBatch.Draw(MenueTex[0, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0.001f);
 
                         }
                         else
                         {
-                            spriteBatch.Draw(MenueTex[1, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0);
+                            spriteBatch.Draw(MenueTex[1, i], new Vector2(screen_x / 2, menuey), new Rectangle(0, 0, MenueTex[0, i].Width, MenueTex[0, i].Height), Color.White, 0, new Vector2(MenueTex[0, i].Width / 2, MenueTex[0, i].Height / 2), MenueScale[i], SpriteEffects.None, 0);
                         }
 
                 menuey += MenueTex[0, i].Height + 5;
@@ -301,14 +301,14 @@ namespace SpaceWorm2
         {
             if (for_player == 0)
             {
-                spriteBatch.Draw(balken_tex[1], new Rectangle(screen_x / 2 - 5, 0, screen_x / 2, screen_y), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
+                spriteBatch.Draw(balken_tex[1], new Rectangle(screen_x / 2 - 5, 0, screen_x / 2, screen_y), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
             }
             else
             {
 
                 if (for_player == 1)
                 {
-                    spriteBatch.Draw(balken_tex[1], new Rectangle(0, 0, 5, screen_y), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
+                    spriteBatch.Draw(balken_tex[1], new Rectangle(0, 0, 5, screen_y), new Rectangle(0, 0, balken_tex[1].Width, balken_tex[1].Height), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
                 }
             }
         }
